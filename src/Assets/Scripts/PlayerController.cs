@@ -230,7 +230,7 @@ public class PlayerController : MonoBehaviour {
             }
             if (currentDirection == "right")
             {
-                transform.Translate(-circularMover.trans);
+                transform.Translate(new Vector3(-circularMover.trans.x, circularMover.trans.y));
             }
         }
 

@@ -12,7 +12,7 @@ public class ThoughtTextChangerScene2 : MonoBehaviour
 
         if (language == "english")
         {
-            GetComponent<UnityEngine.UI.Text>().text = "I need to get this message to the broadcast room";
+            GetComponent<UnityEngine.UI.Text>().text = "I need to check the antenna";
         }
         else if (language == "spanish")
         {
@@ -20,7 +20,7 @@ public class ThoughtTextChangerScene2 : MonoBehaviour
         }
         else if (language == "german")
         {
-            GetComponent<UnityEngine.UI.Text>().text = "ch muss auf die Antenne schauen";
+            GetComponent<UnityEngine.UI.Text>().text = "Ich muss auf die Antenne schauen";
         }
         else if (language == "russian")
         {
