@@ -74,7 +74,7 @@ namespace UnityEngine
         {
             target.isDestroyed = true;
             objects.Remove(target);
-            target.transform.Children.ToList().ForEach(child => Kill(child.gameObject));
+            target.transform.children.ToList().ForEach(child => Kill(child.gameObject));
         }
 
         internal static void Send(GameObject target, string message, object argument)

@@ -8,7 +8,7 @@ namespace UnityEngine
     {
         public string name;
 
-        internal bool destroyed => this is Component component ? component.gameObject.isDestroyed : ((GameObject)this).isDestroyed;
+        internal bool destroyed => this is Component component ? component.gameObject.isDestroyed : this is GameObject o && o.isDestroyed;
 
         public static bool operator ==(Object a, Object b)
         {
@@ -145,7 +145,7 @@ namespace UnityEngine
     {
         Vector3 worldPosition;
         Transform parentTransform;
-        readonly List<Transform> children = new List<Transform>();
+        internal readonly List<Transform> children = new List<Transform>();
 
         public Quaternion rotation = Quaternion.identity;
 
@@ -170,8 +170,6 @@ namespace UnityEngine
                 value?.children.Add(this);
             }
         }
-
-        internal IEnumerable<Transform> Children => children;
 
         public void Translate(Vector3 translation)
         {

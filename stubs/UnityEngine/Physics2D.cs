@@ -120,12 +120,16 @@ namespace UnityEngine
                     foreach (Collider2D solid in colliders.Where(c => !c.isTrigger && c.GetComponent<Rigidbody2D>() == null))
                     {
                         Vector2 overlap = Overlap(own, solid), apart = own.center - solid.center;
-                        if (overlap.x > 0 && overlap.y > 0 && overlap.x < overlap.y)
+                        if (overlap.x <= 0 || overlap.y <= 0)
+                        {
+                            continue;
+                        }
+                        if (overlap.x < overlap.y)
                         {
                             body.transform.position += new Vector3(apart.x < 0 ? -overlap.x : overlap.x, 0);
                             body.velocity.x = 0;
                         }
-                        else if (overlap.x > 0 && overlap.y > 0)
+                        else
                         {
                             body.transform.position += new Vector3(0, apart.y < 0 ? -overlap.y : overlap.y);
                             body.velocity.y = 0;
