@@ -139,6 +139,11 @@ namespace UnityEngine
         {
             Engine.invokes.Add((Engine.frame + (int)System.Math.Round(time / Time.deltaTime), this, methodName));
         }
+
+        public bool IsInvoking(string methodName)
+        {
+            return Engine.invokes.Exists(i => i.target == this && i.method == methodName);
+        }
     }
 
     public class Transform : Component

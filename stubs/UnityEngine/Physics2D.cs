@@ -167,10 +167,10 @@ namespace UnityEngine
                 Engine.Send(a.gameObject, "OnTrigger" + phase + "2D", b);
                 Engine.Send(b.gameObject, "OnTrigger" + phase + "2D", a);
             }
-            else if (phase == "Enter")
+            else
             {
-                Engine.Send(a.gameObject, "OnCollisionEnter2D", new Collision2D { gameObject = b.gameObject });
-                Engine.Send(b.gameObject, "OnCollisionEnter2D", new Collision2D { gameObject = a.gameObject });
+                Engine.Send(a.gameObject, "OnCollision" + phase + "2D", new Collision2D { gameObject = b.gameObject });
+                Engine.Send(b.gameObject, "OnCollision" + phase + "2D", new Collision2D { gameObject = a.gameObject });
             }
         }
     }

@@ -110,13 +110,14 @@ public class JobTests
     public void JumpFromTheGroundAndASecondJumpOnlyInTheClouds()
     {
         Begin();
+        // A press is taken by the physics step after the frame it comes in.
         Run("hold Space 0.2", "hold UpArrow 0.2");
-        Assert.Equal(7 - 9.81 * 0.4, Velocity("Player").y, 1);
+        Assert.Equal(7 - 9.81 * (0.4 - Time.deltaTime), Velocity("Player").y, 1);
         Begin(scene: 2);
         Run("hold UpArrow 0.2", "hold Space 0.2");
-        Assert.Equal(7 - 9.81 * 0.2, Velocity("Player").y, 1);
+        Assert.Equal(7 - 9.81 * (0.2 - Time.deltaTime), Velocity("Player").y, 1);
         Run("hold UpArrow 0.2");
-        Assert.Equal(7 - 9.81 * 0.4, Velocity("Player").y, 1);
+        Assert.Equal(7 - 9.81 * (0.4 - Time.deltaTime), Velocity("Player").y, 1);
     }
 
     [Fact]
@@ -147,6 +148,9 @@ public class JobTests
         Assert.True(moverX[0] > 10 && moverX[0] < moverX[1], "the mover turns back at its bound");
         Assert.Equal(offsets[0], offsets[1], 1);
         Assert.Equal(offsets[1] - 0.3, offsets[3], 1);
+        float jumpedAt = At("Player").x;
+        Run("hold UpArrow 0.02", "wait 0.6");
+        Assert.True(At("Player").y > 2 && System.Math.Abs(At("Player").x - jumpedAt) < 0.1, "a jump leaves the mover behind");
         Begin(scene: 2, wait: 0);
         var corners = new (float x, float y)[] { (17, 4), (20, 4), (20, 2), (17, 2) };
         for (int i = 0; i < 200; i++)

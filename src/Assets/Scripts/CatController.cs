@@ -25,7 +25,7 @@ public class CatController : MonoBehaviour {
     {
         hit = Physics2D.Raycast(transform.position, aimer);
 
-        if (hit.collider != null && hit.collider.gameObject.tag == "Player" && jumped == false && hit.distance <= triggerDist)
+        if (hit.collider != null && hit.collider.gameObject.tag == "Player" && jumped == false && !IsInvoking("Jumped") && hit.distance <= triggerDist)
         {
             tag = "BumperHazard";
             GetComponent<Rigidbody2D>().simulated = true;

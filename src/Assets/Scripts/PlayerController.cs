@@ -19,6 +19,7 @@ public class PlayerController : MonoBehaviour {
     bool hasDoubleJumped;
     bool doubleJump;
     bool launched;
+    bool jumpPressed;
     public bool moveControlsLocked;
 
     public float walkSpeed;
@@ -138,7 +139,7 @@ public class PlayerController : MonoBehaviour {
                 GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezePositionY | RigidbodyConstraints2D.FreezeRotation;
             }
         }
-        else if (Input.GetKeyDown(KeyCode.UpArrow) || Input.GetKeyDown(KeyCode.Space))
+        else if (jumpPressed)
         {
             if (moveControlsLocked == false)
             {
@@ -160,6 +161,7 @@ public class PlayerController : MonoBehaviour {
 
             }
         }
+        jumpPressed = false;
 
         if (Input.GetKey(KeyCode.RightArrow) && !moveControlsLocked)
         {
@@ -246,6 +248,10 @@ public class PlayerController : MonoBehaviour {
 
     void Update()
     {
+        if (Input.GetKeyDown(KeyCode.UpArrow) || Input.GetKeyDown(KeyCode.Space))
+        {
+            jumpPressed = true;
+        }
         if (GetComponent<Rigidbody2D>().velocity.x != 0 && (isGrounded == true || (onLadder == true && timer >= .5)))
         {
             GetComponent<Rigidbody2D>().velocity = new Vector2(0, 0);
@@ -307,6 +313,15 @@ public class PlayerController : MonoBehaviour {
         if (collision.gameObject.tag == "Goal")
         {
             SceneManager.LoadScene(4);
+        }
+    }
+
+    private void OnCollisionExit2D(Collision2D collision)
+    {
+        if (collision.gameObject.tag == "Mover" || collision.gameObject.tag == "CircleMover")
+        {
+            followMover = false;
+            followCircle = false;
         }
     }
 
