@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class CircularMover : MonoBehaviour {
 
-    public float speed = (float)Mathf.PI / 3;
+    public float speed = Mathf.PI / 3;
     public float radius = 2.87f;
     public bool clockwise;
     public float angle;
