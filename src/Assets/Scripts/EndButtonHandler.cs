@@ -12,11 +12,8 @@ public class EndButtonHandler : MonoBehaviour {
     // Use this for initialization
     void Start ()
     {
-        Button b = playAgain.GetComponent<Button>();
-        Button c = exit.GetComponent<Button>();
-
-        b.onClick.AddListener(PlayAgain);
-        c.onClick.AddListener(Exit);
+        playAgain.onClick.AddListener(PlayAgain);
+        exit.onClick.AddListener(Exit);
     }
 	
 	// Update is called once per frame

@@ -20,14 +20,10 @@ public class LanguageHandler : MonoBehaviour {
         
         if (SceneManager.GetActiveScene().name == "GGJ2018_title")
         {
-            Button b = english.GetComponent<Button>();
-            Button c = spanish.GetComponent<Button>();
-            Button d = german.GetComponent<Button>();
-            Button e = russian.GetComponent<Button>();
-            b.onClick.AddListener(English);
-            c.onClick.AddListener(Spanish);
-            d.onClick.AddListener(German);
-            e.onClick.AddListener(Russian);
+            english.onClick.AddListener(English);
+            spanish.onClick.AddListener(Spanish);
+            german.onClick.AddListener(German);
+            russian.onClick.AddListener(Russian);
         }
     }
 	
