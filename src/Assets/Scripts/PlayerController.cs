@@ -54,14 +54,12 @@ public class PlayerController : MonoBehaviour {
     // Use this for initialization
     void Start()
     {
-        Scene building = SceneManager.GetActiveScene();
-        if (building.name == "GGJ2018_building")
+        if (SceneManager.GetActiveScene().name == "GGJ2018_building")
         {
             currentDirection = "right";
         }
 
-        Scene clouds = SceneManager.GetActiveScene();
-        if (clouds.name == "GGJ2018_clouds")
+        if (SceneManager.GetActiveScene().name == "GGJ2018_clouds")
         {
             doubleJump = true;
             currentDirection = "left";
@@ -71,8 +69,7 @@ public class PlayerController : MonoBehaviour {
             doubleJump = false;
         }
 
-        Scene space = SceneManager.GetActiveScene();
-        if (space.name == "GGJ2018_space")
+        if (SceneManager.GetActiveScene().name == "GGJ2018_space")
         {
             currentDirection = "right";
         }
