@@ -44,7 +44,7 @@ public class PlayerController : MonoBehaviour {
 
     // Current state
     private string currentDirection;
-    private int currentAnimation = 0;
+    private int currentAnimation = STATE_IDLE;
 
     private Vector3 newPos;
 
