@@ -6,8 +6,8 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// One test a job of the game, played through the example's own scenes and commands.
-public class JobTests
+// One test for each thing the player does in the game, played through the example's own scenes and commands.
+public class PlayTests
 {
     // Starts the game, clicks a language and, for a later scene, loads it as its door would; then waits.
     static void Begin(string language = "English", int scene = 1, float wait = 3)
